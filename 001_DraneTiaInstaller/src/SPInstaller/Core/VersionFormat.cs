@@ -1,0 +1,7 @@
+namespace DraneTia.Installer.SPInstaller.Core
+{
+    public enum VersionFormat
+    {
+        Version, All, ServicePack
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace DraneTia.EBanking.WebServices.Contracts_2013_01
+{
+	/// <summary>
+	/// Fault detail for every operation; Name and NameSpace identify the error kind.
+	/// </summary>
+	[DataContract(Namespace = "http://ebanking.dranetia.com/2013/01/")]
+	public sealed class ServiceException
+	{
+		[DataMember]
+		public string Name { get; set; }
+
+		[DataMember]
+		public string NameSpace { get; set; }
+	}
+}
