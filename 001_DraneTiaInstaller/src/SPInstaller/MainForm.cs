@@ -29,7 +29,7 @@ namespace DraneTia.Installer.SPInstaller
 		public MainForm()
 		{
 			InitializeComponent();
-			this.Icon = DraneTia.Installer.SPInstaller.Properties.Resources.BRIROVEX;
+			this.Icon = DraneTia.Installer.SPInstaller.Properties.Resources.ACCVIEW;
 
 
 			// Pages are added in the order the wizard indexes them. The casts between int indices

@@ -1,0 +1,1 @@
+Dutch resources, service pack C.

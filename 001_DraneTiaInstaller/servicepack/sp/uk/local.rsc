@@ -1,0 +1,1 @@
+English (UK) resources, service pack C.

@@ -1,0 +1,1 @@
+Dutch application texts (installed copy).

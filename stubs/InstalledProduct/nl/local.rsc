@@ -1,0 +1,1 @@
+Dutch resources (installed copy).

@@ -1,0 +1,1 @@
+Dutch report texts (installed copy).
