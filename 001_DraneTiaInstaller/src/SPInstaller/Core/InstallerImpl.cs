@@ -20,7 +20,7 @@ namespace DraneTia.Installer.SPInstaller.Core
 		/// Only package entries under this folder belong to the service pack. Its length is cut off
 		/// each entry's directory to get the directory relative to the target.
 		/// </summary>
-		private const string _packageFolder = "sp\\";
+		private static readonly string _packageFolder = "sp" + Path.DirectorySeparatorChar;
 		private IFileSystem _fileSystem;
 		private IDialogs _dialogs;
 
