@@ -59,9 +59,13 @@ namespace DraneTia.EBanking.WebServices.Contracts
         public void ReadXml(XmlReader reader)
         {
             var document = new XmlDocument();
-            // ReadNode consumes the whole current element from the reader, which leaves the reader
-            // positioned after it as the serializer expects.
+            // The reader stands on the element the serializer wrote around WriteXml's output; the
+            // preference element is the one inside it. ReadNode consumes that whole element, and
+            // ReadEndElement the wrapper, which leaves the reader after it as the serializer expects.
+            reader.ReadStartElement();
+            reader.MoveToContent();
             PreferenceElement = document.ReadNode( reader );
+            reader.ReadEndElement();
         }
 
         public void WriteXml(XmlWriter writer)
