@@ -13,7 +13,7 @@ namespace DraneTia.Installer.Pack
         /// The package list is read from "installer exe".package, the same list the unpacked
         /// installer reads, so its baseDirectory is relative to the installer exe.
         /// </summary>
-        static int Main(string[] args)
+        internal static int Main(string[] args)
         {
             if (args.Length != 2)
             {
