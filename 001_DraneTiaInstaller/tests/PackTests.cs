@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using DraneTia.Installer.Pack;
+using DraneTia.Installer.Pack.Core;
 using DraneTia.Installer.Pack.FileAccess;
 using Xunit;
 
@@ -42,6 +43,17 @@ namespace DraneTia.Installer.SPInstaller.Tests
                     stream.CopyTo(bytes);
                     Assert.Equal(File.ReadAllBytes(Path.Combine(Sandbox.BaseDirectory, file.Path)), bytes.ToArray());
                 }
+            }
+        }
+
+        [Fact]
+        public void CopyStream_GoesOnAfterAShortRead()
+        {
+            byte[] exe = File.ReadAllBytes(Installer);
+            using (var output = new MemoryStream())
+            {
+                StreamUtility.CopyStream(new ShortReadStream(new MemoryStream(exe)), output);
+                Assert.Equal(exe, output.ToArray());
             }
         }
 

@@ -147,4 +147,56 @@ namespace DraneTia.Installer.SPInstaller.Tests
             }
         }
     }
+
+    /// <summary>
+    /// Hands out at most seven bytes a read, as Stream.Read may before the end.
+    /// </summary>
+    internal sealed class ShortReadStream : Stream
+    {
+        private readonly Stream _stream;
+
+        public ShortReadStream(Stream stream)
+        {
+            _stream = stream;
+        }
+
+        public override bool CanRead { get { return true; } }
+        public override bool CanSeek { get { return false; } }
+        public override bool CanWrite { get { return false; } }
+        public override long Length { get { throw new NotSupportedException(); } }
+        public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            return _stream.Read(buffer, offset, Math.Min(count, 7));
+        }
+
+        public override void Flush()
+        {
+        }
+
+        public override long Seek(long offset, SeekOrigin origin)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void SetLength(long value)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _stream.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
 }

@@ -5,7 +5,7 @@ namespace DraneTia.Installer.Pack.Core
     static class StreamUtility
     {
         /// <summary>
-        /// Copies until a read returns fewer than 1024 bytes.
+        /// Copies until a read returns no bytes, the end of the source.
         /// </summary>
         public static void CopyStream(Stream source, Stream output)
         {
@@ -14,12 +14,11 @@ namespace DraneTia.Installer.Pack.Core
             int bytesRead;
             do
             {
-                // A short read in the middle of a stream also ends the copy, since Read may return
-                // fewer bytes than asked for.
+                // Read may return fewer bytes than asked for before the end, so only 0 ends the copy.
                 bytesRead = source.Read(buffer, 0, 1024);
                 output.Write(buffer, 0, bytesRead);
             }
-            while (bytesRead == 1024);
+            while (bytesRead > 0);
         }
     }
 }

@@ -198,7 +198,7 @@ namespace DraneTia.Installer.SPInstaller.Core
 					numRead = sourceStream.Read( buffer, 0, 1024 );
 					targetStream.Write( buffer, 0, numRead );
 				}
-				while ( numRead == 1024 );
+				while ( numRead > 0 );
 			}
 		}
 
