@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.ServiceProcess;
 using System.Windows.Forms;
+using DraneTia.Installer.Pack;
+using DraneTia.Installer.Pack.FileAccess;
 using DraneTia.Installer.SPInstaller.Core;
 using DraneTia.Installer.SPInstaller.Properties;
 using Xunit;
@@ -96,11 +98,17 @@ namespace DraneTia.Installer.SPInstaller.Tests
             }
         }
 
-        [Fact]
-        public void Install_CopiesTheServicePackIntoTheInstallationAndFinishCloses()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Install_CopiesTheServicePackIntoTheInstallationAndFinishCloses(bool shortReads)
         {
             string installation = Sandbox.CreateInstallation();
             var dialogs = Sandbox.Reset();
+            if (shortReads)
+            {
+                Pack.Core.ServiceLocator.FileAccessService = new ShortReadPackage(Pack.Core.ServiceLocator.FileAccessService);
+            }
             using (var form = Start())
             {
                 ChooseFolder(form, installation);
@@ -167,9 +175,10 @@ namespace DraneTia.Installer.SPInstaller.Tests
         }
 
         [Theory]
-        [InlineData(ServiceControllerStatus.Running, new[] { "Stop", "WaitForStatus" }, new[] { "Start" })]
-        [InlineData(ServiceControllerStatus.Stopped, new string[0], new string[0])]
-        public void CommunicationService_StoppedByValidation_IsStartedAgainWhenTheWizardCloses(ServiceControllerStatus status, string[] atValidation, string[] atClose)
+        [InlineData(ServiceControllerStatus.Running, new[] { "Stop", "WaitForStatus" }, new[] { "Start" }, false)]
+        [InlineData(ServiceControllerStatus.Stopped, new string[0], new string[0], false)]
+        [InlineData(ServiceControllerStatus.Running, new[] { "Stop", "WaitForStatus" }, new[] { "Start" }, true)]
+        public void CommunicationService_StoppedByValidation_IsStartedAgainWhenTheWizardCloses(ServiceControllerStatus status, string[] atValidation, string[] atClose, bool closeWindowAfterInstall)
         {
             string installation = Sandbox.CreateInstallation();
             Sandbox.Reset();
@@ -180,8 +189,17 @@ namespace DraneTia.Installer.SPInstaller.Tests
                 ChooseFolder(form, installation);
                 Assert.Equal(atValidation, service.Calls);
 
-                Find<Button>(form, "CloseButton").PerformClick();
-                form.MoveNext();
+                if (closeWindowAfterInstall)
+                {
+                    // Installs, then closes the window itself on the completed page.
+                    form.MoveNext();
+                    form.Close();
+                }
+                else
+                {
+                    Find<Button>(form, "CloseButton").PerformClick();
+                    form.MoveNext();
+                }
                 Assert.True(form.IsDisposed);
                 Assert.Equal(atValidation.Concat(atClose), service.Calls);
             }
@@ -199,6 +217,29 @@ namespace DraneTia.Installer.SPInstaller.Tests
             BitConverter.GetBytes((major << 16) | minor).CopyTo(data, at + 16);
             BitConverter.GetBytes(build << 16).CopyTo(data, at + 20);
             File.WriteAllBytes(program, data);
+        }
+
+        /// <summary>
+        /// The package's files, read a few bytes at a time.
+        /// </summary>
+        private sealed class ShortReadPackage : IFileAccessService
+        {
+            private readonly IFileAccessService _package;
+
+            public ShortReadPackage(IFileAccessService package)
+            {
+                _package = package;
+            }
+
+            public IList<FileInfoInternal> GetFiles()
+            {
+                return _package.GetFiles();
+            }
+
+            public Stream OpenFile(FileInfoInternal file)
+            {
+                return new ShortReadStream(_package.OpenFile(file));
+            }
         }
 
         /// <summary>

@@ -332,11 +332,12 @@ namespace DraneTia.Installer.SPInstaller
         public bool CancelWizard(WizardStepIndex currentStep, bool closing)
         {
             // After Install the wizard is already in a final step, so cancelling closes without
-            // asking. During closing the form is already shutting down, so Close is not called
-            // again.
+            // asking, and restarts the communication service as Finish does. During closing the
+            // form is already shutting down, so Close is not called again.
             if (currentStep > WizardStepIndex.Install)
             {
                 _cancelled = true;
+                _installedApplications.StartCommunicationServiceWhenStartedBeforeSetup();
                 if (!closing)
                 {
                     _mainForm.Close();

@@ -126,13 +126,13 @@ namespace DraneTia.Installer.SPInstaller.Core
                     if (serviceController.Status == ServiceControllerStatus.Running)
                     {
                         serviceController.Stop();
-                        // Waits at most 5 seconds; on timeout the exception is swallowed and the
-                        // flag stays false, so the service is not restarted later.
+                        // Set once Stop is asked, so the service is restarted later even when the
+                        // wait of at most 5 seconds times out.
+                        _acsRunningAtStartSetup = true;
                         serviceController.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(5.0));
                         // The extra half second gives the stopped service time to release its file
                         // handles before the exclusive open test.
                         Thread.Sleep(500);
-                        _acsRunningAtStartSetup = true;
                     }
                 }
             }
