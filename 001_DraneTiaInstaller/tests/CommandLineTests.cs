@@ -91,7 +91,7 @@ namespace DraneTia.Installer.SPInstaller.Tests
             string text = File.ReadAllText(logFile);
             Assert.StartsWith(title, text);
             Assert.Contains("Command line:", text);
-            Assert.Contains("Executing assembly:   " + Path.Combine(Sandbox.BaseDirectory, "SPInstaller.exe"), text);
+            Assert.Contains("Executing assembly:   " + typeof(Program).Assembly.FullName + " - " + Path.Combine(Sandbox.BaseDirectory, "SPInstaller.exe"), text);
             Assert.Contains("MONO_REGISTRY_PATH = ", text);
             Assert.DoesNotContain("old log", text);
         }

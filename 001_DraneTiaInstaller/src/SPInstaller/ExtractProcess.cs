@@ -70,7 +70,7 @@ namespace DraneTia.Installer.SPInstaller
 				EventHandler<ProgressEventArgs> progressChanged = delegate( object sender, ProgressEventArgs e )
 				{
 					// Installer progress arrives as a fraction, so 0.5 becomes 50 on the window.
-					progressWindow.Progress = (int)(e.Progress * 100.0d);
+					progressWindow.Progress = (int)Math.Round( e.Progress * 100.0d );
 				};
 
 				_installer.ProgressChanged += progressChanged;

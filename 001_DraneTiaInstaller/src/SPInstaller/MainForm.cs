@@ -125,8 +125,8 @@ namespace DraneTia.Installer.SPInstaller
 			set
 			{
 				// The process works with fractions from 0 to 1, so 0.37 shows as 37. Reading back
-				// returns whole percents only: 0.379 is stored as 37 and read as 0.37.
-				_installStep.Progress = (int)(value * 100.0d);
+				// returns whole percents only: 0.379 is stored as 38 and read as 0.38.
+				_installStep.Progress = (int)Math.Round(value * 100.0d);
 			}
 			get
 			{

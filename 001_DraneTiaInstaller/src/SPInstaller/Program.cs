@@ -307,7 +307,7 @@ namespace DraneTia.Installer.SPInstaller
                 string path = codeBaseUri.LocalPath;
                 FileInfo info = new FileInfo(path);
 
-                return string.Format(
+                return result + string.Format(
                     CultureInfo.InvariantCulture,
                     "{0} ({1} bytes)",
                     path,

@@ -62,10 +62,18 @@ namespace DraneTia.Installer.Pack.FileAccess
 
             Stream exeStream = OpenExeStream();
 
-            // Position is absolute, taken from the start of the packed exe as written by the
-            // packer.
-            exeStream.Seek(file.Position, SeekOrigin.Begin);
-            ValidateFileId(file, exeStream);
+            try
+            {
+                // Position is absolute, taken from the start of the packed exe as written by the
+                // packer.
+                exeStream.Seek(file.Position, SeekOrigin.Begin);
+                ValidateFileId(file, exeStream);
+            }
+            catch
+            {
+                exeStream.Dispose();
+                throw;
+            }
 
             TracePosition(exeStream, "open gzip stream");
             return new GZipStream(exeStream, CompressionMode.Decompress, false);

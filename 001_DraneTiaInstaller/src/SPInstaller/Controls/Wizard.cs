@@ -130,7 +130,7 @@ namespace DraneTia.Installer.SPInstaller.Controls
 
 			Control step = CurrentStep;
 
-			if ( step == null ) { return; }
+			if ( step == null ) { ResumeLayout( true ); return; }
 
 			step.Left = 0;
 			step.Top = 0;

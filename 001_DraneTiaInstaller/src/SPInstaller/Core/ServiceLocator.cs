@@ -64,27 +64,32 @@ namespace DraneTia.Installer.SPInstaller.Core
 		/// </summary>
 		internal static void RegisterInstance( Type serviceType, object instance )
 		{
-			_instances[serviceType] = instance;
+			lock ( _instancesLock )
+			{
+				_instances[serviceType] = instance;
+			}
 		}
 
 		internal static void Reset()
 		{
 			// The next property read after this creates fresh instances.
-			_instances.Clear();
+			lock ( _instancesLock )
+			{
+				_instances.Clear();
+			}
 		}
 
 		private static T Resolve<T>( Func<T> create )
 		{
 			object instance;
-			if ( !_instances.TryGetValue( typeof( T ), out instance ) )
+			// The dictionary is read under the lock too, since a read during another thread's
+			// write is not safe.
+			lock ( _instancesLock )
 			{
-				lock ( _instancesLock )
+				if ( !_instances.TryGetValue( typeof( T ), out instance ) )
 				{
-					if ( !_instances.TryGetValue( typeof( T ), out instance ) )
-					{
-						instance = create();
-						_instances[typeof( T )] = instance;
-					}
+					instance = create();
+					_instances[typeof( T )] = instance;
 				}
 			}
 
