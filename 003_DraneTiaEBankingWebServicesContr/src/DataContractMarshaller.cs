@@ -106,9 +106,11 @@ namespace DraneTia.EBanking.WebServices.Contracts
             }
 
             // Passing true allows a non-public parameterless constructor, but a constructor with
-            // no parameters must still exist.
-            contract = (TContract)Activator.CreateInstance( typeof( TContract ), true );
-            ImplementationToContract( implementation, typeof( TImplementation ), contract, typeof( TContract ) );
+            // no parameters must still exist. The object is filled before the cast, so a struct
+            // contract is filled in its box and not in a copy.
+            object target = Activator.CreateInstance( typeof( TContract ), true );
+            ImplementationToContract( implementation, typeof( TImplementation ), target, typeof( TContract ) );
+            contract = (TContract)target;
         }
 
         public IEnumerable<TContract> ImplementationToContractList<TContract>(IEnumerable implementations)
@@ -141,8 +143,9 @@ namespace DraneTia.EBanking.WebServices.Contracts
                 return;
             }
 
-            implementation = (TImplementation)Activator.CreateInstance( typeof( TImplementation ), true );
-            ContractToImplementation( contract, typeof( TContract ), implementation, typeof( TImplementation ) );
+            object target = Activator.CreateInstance( typeof( TImplementation ), true );
+            ContractToImplementation( contract, typeof( TContract ), target, typeof( TImplementation ) );
+            implementation = (TImplementation)target;
         }
 
         public List<TImplementation> ContractToImplementationList<TImplementation>(IEnumerable contracts)
@@ -418,9 +421,10 @@ namespace DraneTia.EBanking.WebServices.Contracts
             var targetItemType = targetEnumerable.GetGenericArguments()[0];
             var sourceItemType = sourceInterface.GetGenericArguments()[0];
             var marshalDirection = GetContractMarshallingDirection( sourceItemType, targetItemType );
-            // The target is assumed to be generic. A non-generic class that implements
+            // An array target is filled as a List<T> and copied into an array at the end. Other
+            // targets are assumed to be generic: a non-generic class that implements
             // IEnumerable<T> fails in GetGenericTypeDefinition.
-            var targetContainer = CreateGenericList( targetType.GetGenericTypeDefinition(), targetItemType );
+            var targetContainer = CreateGenericList( targetType.IsArray ? typeof( List<> ) : targetType.GetGenericTypeDefinition(), targetItemType );
             foreach( var item in (IEnumerable)value )
             {
                 object targetItem;
@@ -440,6 +444,13 @@ namespace DraneTia.EBanking.WebServices.Contracts
                 }
 
                 targetContainer.Add( targetItem );
+            }
+
+            if( targetType.IsArray )
+            {
+                var array = Array.CreateInstance( targetItemType, targetContainer.Count );
+                targetContainer.CopyTo( array, 0 );
+                return array;
             }
 
             return targetContainer;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 
 using DraneTia.EBanking.WebServices.Contracts_2013_01.BankOrders;
 using Xunit;
@@ -43,6 +44,23 @@ namespace DraneTia.EBanking.WebServices.Contracts.Tests
         public string AccountNumber { get; set; }
     }
 
+    public class PaymentWithLineArray
+    {
+        public PaymentLine[] Lines { get; set; }
+    }
+
+    [DataContract]
+    public struct LineTotal
+    {
+        [DataMember]
+        public decimal Amount { get; set; }
+    }
+
+    public struct LineAmount
+    {
+        public decimal Amount { get; set; }
+    }
+
     public class DataContractMarshallerTests
     {
         private static Payment NewPayment()
@@ -75,6 +93,29 @@ namespace DraneTia.EBanking.WebServices.Contracts.Tests
             var copyLine = Assert.Single( copy.Lines );
             Assert.Equal( 12.5m, copyLine.Amount );
             Assert.Equal( "NL01", copyLine.AccountNumber );
+        }
+
+        [Fact]
+        public void StructContractAndImplementation_AreFilled()
+        {
+            LineTotal total;
+            DataContractMarshaller.ImplementationToContract( NewPayment().Lines[0], out total );
+            Assert.Equal( 12.5m, total.Amount );
+
+            LineAmount amount;
+            DataContractMarshaller.ContractToImplementation( total, out amount );
+            Assert.Equal( 12.5m, amount.Amount );
+        }
+
+        [Fact]
+        public void ListProperty_FillsAnArrayPropertyOfAnotherItemType()
+        {
+            PaymentOrder contract;
+            DataContractMarshaller.ImplementationToContract( NewPayment(), out contract );
+
+            PaymentWithLineArray copy;
+            DataContractMarshaller.ContractToImplementation( contract, out copy );
+            Assert.Equal( 12.5m, Assert.Single( copy.Lines ).Amount );
         }
 
         [Fact]
