@@ -157,11 +157,11 @@ namespace DraneTia.Installer.Pack.FileAccess
                     // NullReferenceException, which these catches do not handle.
                     long length = XmlConvert.ToInt64(file.Attribute("length").Value);
                     bool overwrite = XmlConvert.ToBoolean(file.Attribute("overwrite").Value);
-                    long packetSize = XmlConvert.ToInt64(file.Attribute("packagedSize").Value);
+                    long packagedSize = XmlConvert.ToInt64(file.Attribute("packagedSize").Value);
                     long position = XmlConvert.ToInt64(file.Attribute("position").Value);
                     Guid id = new Guid(file.Attribute("id").Value);
                     
-                    fileInfo.Add(new FileInfoInternal(path, length, overwrite, packetSize, position, id));
+                    fileInfo.Add(new FileInfoInternal(path, length, overwrite, packagedSize, position, id));
                 }
 
                 return fileInfo;

@@ -173,7 +173,7 @@ namespace DraneTia.Installer.SPInstaller.Core
 		/// </summary>
 		private static string NumToChar( int num )
 		{
-			return num == 0 ? "" : ((char) ((int) 'A' + num - 1)).ToString();
+			return num == 0 ? "" : ((char) ('A' + num - 1)).ToString();
 		}
 
 		private static string FormatVersionLetter( string letter )

@@ -181,10 +181,10 @@ namespace DraneTia.Installer.SPInstaller.Core
             {
                 // If this key cannot be opened for lack of rights, an empty list results and no
                 // installations are offered.
-                var unincstllKey = _registry.OpenLocalMachineSubkey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall");
-                foreach (var keyName in unincstllKey.GetSubkeyNames())
+                var uninstallKey = _registry.OpenLocalMachineSubkey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall");
+                foreach (var keyName in uninstallKey.GetSubkeyNames())
                 {
-                    var key = unincstllKey.OpenSubkey(keyName);
+                    var key = uninstallKey.OpenSubkey(keyName);
                     result.Add(key);
                 }
             }

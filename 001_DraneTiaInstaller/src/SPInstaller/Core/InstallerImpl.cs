@@ -74,7 +74,7 @@ namespace DraneTia.Installer.SPInstaller.Core
 		{
 			string directory = Path.Combine( targetPath, subDirectory );
 
-			if ( LanguageInfo.IslanguageDirectory( subDirectory ) )
+			if ( LanguageInfo.IsLanguageDirectory( subDirectory ) )
 			{
 				// It is a language directory
 				return _fileSystem.DirectoryExists( directory ) &&
@@ -101,12 +101,12 @@ namespace DraneTia.Installer.SPInstaller.Core
 		/// InstallationComplete is raised only after every directory was handled. IOException is
 		/// wrapped with the localized message, and other exceptions pass through unchanged.
 		/// </summary>
-		private void CopyAllServicePackFiles( string targetPath, Func<string, string, bool> processDirectory, Func<string, bool> proccessFile )
+		private void CopyAllServicePackFiles( string targetPath, Func<string, string, bool> processDirectory, Func<string, bool> processFile )
 		{
 			try
 			{
 				IList<SPFile> spFiles = GetServicePackFiles();
-				CopyFilesToTarget( targetPath, spFiles, processDirectory, proccessFile );
+				CopyFilesToTarget( targetPath, spFiles, processDirectory, processFile );
 				OnInstallationComplete();
 			}
 			catch ( IOException ex )
@@ -143,7 +143,7 @@ namespace DraneTia.Installer.SPInstaller.Core
 
 		private void CopyFilesToTarget( string targetPath, IList<SPFile> spFiles, Func<string, string, bool> processDirectory, Func<string, bool> processFile )
 		{
-			int procesed = 0;
+			int processed = 0;
 
 			// Directories are visited in case-insensitive sorted order. The root "" comes first
 			// and a parent comes before its subfolders.
@@ -161,10 +161,10 @@ namespace DraneTia.Installer.SPInstaller.Core
 						CopyFile( spFile.PackageFile, directory );
 					}
 
-					procesed++;
+					processed++;
 					// Progress is measured against all package files. For example, 3 handled out
 					// of 12 gives 0.25.
-					OnProgressUpdate( new ProgressEventArgs( (double) procesed / spFiles.Count ) );
+					OnProgressUpdate( new ProgressEventArgs( (double) processed / spFiles.Count ) );
 				}
 			}
 		}

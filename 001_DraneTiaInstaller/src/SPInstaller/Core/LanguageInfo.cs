@@ -54,7 +54,7 @@ namespace DraneTia.Installer.SPInstaller.Core
         /// </summary>
         /// <param name="relativePath">The path relative to an installation root.</param>
         /// <returns>True if the directory is a language directory, otherwise false.</returns>
-        public static bool IslanguageDirectory(string relativePath)
+        public static bool IsLanguageDirectory(string relativePath)
         {
             var dirName = GetRootName(relativePath);
             // The match ignores case, so "DE\file" and "de/file" both count as the German folder.

@@ -20,9 +20,9 @@ namespace DraneTia.Installer.SPInstaller.Core
 			get { return Resolve( () => (IFileSystem) new FileSystem() ); }
 		}
 
-		public static DraneTia.Installer.SPInstaller.Windows.IWin32 Win32
+		public static IWin32 Win32
 		{
-			get { return Resolve( () => (DraneTia.Installer.SPInstaller.Windows.IWin32) new Windows.Win32( FileSystem ) ); }
+			get { return Resolve( () => (IWin32) new Windows.Win32( FileSystem ) ); }
 		}
 
 		public static IInstalledApplications InstalledApplications

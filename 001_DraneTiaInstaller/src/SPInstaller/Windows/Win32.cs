@@ -26,7 +26,7 @@ namespace DraneTia.Installer.SPInstaller.Windows
             _fileSystem = fileSystem;
         }
 
-        #region IIO Members
+        #region IWin32 Members
 
         [SuppressMessage("Microsoft.Usage", "CA1806:DoNotIgnoreMethodResults",
             MessageId = "DraneTia.Installer.SPInstaller.Windows.NativeMethods.GetPrivateProfileString(System.String,System.String,System.String,System.Text.StringBuilder,System.UInt32,System.String)",
@@ -62,6 +62,6 @@ namespace DraneTia.Installer.SPInstaller.Windows
             return new IniFile(path, _fileSystem, this);
         }
 
-        #endregion IIO Members
+        #endregion IWin32 Members
     }
 }
