@@ -404,9 +404,8 @@ namespace DraneTia.EBanking.WebServices.Contracts
         {
             // The Name check is a cheap filter applied first. GetGenericTypeDefinition is only
             // reached for generic types, where it cannot throw.
-            bool result = type.Name == "IEnumerable`1" &&
-                          type.GetGenericTypeDefinition().Equals( typeof( IEnumerable<> ) );
-            return result;
+            return type.Name == "IEnumerable`1" &&
+                   type.GetGenericTypeDefinition().Equals( typeof( IEnumerable<> ) );
         }
 
         private object ConvertToEnumerable(object value, Type sourceInterface, Type targetType)
@@ -520,9 +519,9 @@ namespace DraneTia.EBanking.WebServices.Contracts
             return ContractMarshalling.None;
         }
 
-        private static bool IsContractType(Type targetItemType)
+        private static bool IsContractType(Type type)
         {
-            return Attribute.IsDefined( targetItemType, typeof( DataContractAttribute ) );
+            return Attribute.IsDefined( type, typeof( DataContractAttribute ) );
         }
 
         private enum ContractMarshalling
