@@ -5,7 +5,7 @@ namespace DraneTia.EBanking.WebServices.Contracts_2013_01
 	/// <summary>
 	/// Fault detail for every operation; Name and NameSpace identify the error kind.
 	/// </summary>
-	[DataContract(Namespace = "http://ebanking.dranetia.com/2013/01/")]
+	[DataContract(Namespace = ContractNamespaces.Root)]
 	public sealed class ServiceException
 	{
 		[DataMember]

@@ -4,11 +4,7 @@ using System.Runtime.Serialization;
 
 namespace DraneTia.EBanking.WebServices.Contracts_2013_01.BankStatements
 {
-	/// <summary>
-	/// The literal namespace equals ContractNamespaces.BankStatements; if one changes, the other
-	/// must change to match.
-	/// </summary>
-	[DataContract(Namespace = "http://ebanking.dranetia.com/2013/01/bankaccounts")]
+	[DataContract(Namespace = ContractNamespaces.BankStatements)]
 	public sealed class BankStatement
 	{
 		[DataMember]

@@ -7,7 +7,7 @@ namespace DraneTia.EBanking.WebServices.Contracts_2013_01.BankStatements
 	/// Year, ReferenceNumber and AccountNumber together name one statement; pass it back unchanged
 	/// to GetBankStatement.
 	/// </summary>
-	[DataContract(Namespace = "http://ebanking.dranetia.com/2013/01/bankaccounts")]
+	[DataContract(Namespace = ContractNamespaces.BankStatements)]
 	public sealed class BankStatementIdentifier
 	{
 		[DataMember]

@@ -7,7 +7,7 @@ namespace DraneTia.EBanking.WebServices.Contracts_2013_01.BankStatements
 	/// <summary>
 	/// Amount is signed; BatchId links the line to a bank order batch.
 	/// </summary>
-	[DataContract(Namespace = "http://ebanking.dranetia.com/2013/01/bankaccounts")]
+	[DataContract(Namespace = ContractNamespaces.BankStatements)]
 	public sealed class BankStatementLine
 	{
 		[DataMember]
